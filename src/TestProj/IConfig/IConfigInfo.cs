@@ -1,0 +1,7 @@
+namespace IConfig
+{
+	public interface IConfigInfo
+	{
+		string this[ string key ] { get; }
+	}
+}

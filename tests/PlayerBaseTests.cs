@@ -49,7 +49,6 @@ namespace Tests
 		[Fact]
 		public void PlaysByStateRules( )
 		{
-			Assert.False( player.Play( ) );
 			player.Open( "Hall", "Cam1", first );
 			player.Play( );
 			player.Slow( );

@@ -123,7 +123,7 @@ namespace Player
 			get 
 			{
 				if( player != null && player.OpenState == OpenStateEnum.Opened )
-					return new TimeSpan( (long)player.GetFileTime( ) * 10000000 );
+					return new TimeSpan( player.GetFileTime( ) * TimeSpan.TicksPerSecond );
 				return new TimeSpan( );
 			}
 		}
@@ -182,13 +182,13 @@ namespace Player
 			get
 			{
 				if( player != null && player.OpenState == OpenStateEnum.Opened )
-					return new TimeSpan( (long)player.GetPlayedTime( ) * 10000 );
+					return new TimeSpan( player.GetPlayedTime( ) * TimeSpan.TicksPerMillisecond );
 				return new TimeSpan( );
 			}
 			set
 			{
-				if( player != null && player.OpenState == OpenStateEnum.Opened && value < new TimeSpan( (long)player.GetFileTime( ) * 10000000 ) )
-					player.SetPlayedTime( Convert.ToUInt32( value.Ticks / 10000 ) );
+				if( player != null && player.OpenState == OpenStateEnum.Opened && value < new TimeSpan( player.GetFileTime( ) * TimeSpan.TicksPerSecond ) )
+					player.SetPlayedTime( Convert.ToUInt32( value.Ticks / TimeSpan.TicksPerMillisecond ) );
 			}
 		}
 

@@ -45,13 +45,13 @@ namespace Player
 		}
 		public static DateTime[] GetAreaDeviceMonthDates( string area, string device, DateTime time )
 		{
-			string file = FileConfigReader.SingleConfig[area, device]["record"];
-			return FilePath.GetYearMonthPathDate( file, area, device, time );
+			string record = FileConfigReader.SingleConfig[area, device]["record"];
+			return FilePath.GetYearMonthPathDate( record, area, device, time );
 		}
 		public static DateTime[] GetAreaDeviceDateRecords( string area, string device, DateTime time )
 		{
-			string file = FileConfigReader.SingleConfig[area, device]["record"];
-			return FilePath.GetDatePathFileInfo( file, area, device, "mp4", time );
+			string record = FileConfigReader.SingleConfig[area, device]["record"];
+			return FilePath.GetDatePathFileInfo( record, area, device, "mp4", time );
 		}
 		private object CreateType( string assemblyFile, string typename )
 		{
